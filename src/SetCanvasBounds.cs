@@ -14,6 +14,14 @@ public class SetCanvasBounds : MonoBehaviour
     // The last applied safe area
     Rect lastSafeArea = new Rect(0, 0, 0, 0);
 
+    void Update()
+    {
+        if (Screen.safeArea != lastSafeArea)
+        {
+            ApplySafeArea(Screen.safeArea);
+        }
+    }
+
     /// <summary>
     /// This turns the pixel safe area into 0..1 anchors. For example, y 80 with height 2000 on a
     /// 2160 screen gives anchorMin.y 0.037 and anchorMax.y 0.963.

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// This marks an animal object for the carousel.
+/// </summary>
+public class Animal : MonoBehaviour
+{
+}
