@@ -42,7 +42,10 @@ public static class Player
                 case "--camera": camera = args[++i]; break;
                 case "--sdk": AndroidJavaClass.sdkInt = int.Parse(args[++i]); break;
                 case "--deny-mic": AndroidRuntimePermissions.denied.Add("android.permission.RECORD_AUDIO"); break;
-                default: throw new ArgumentException("unknown option " + args[i]);
+                default:
+                    Console.WriteLine("unknown option " + args[i]);
+                    System.Environment.Exit(2);
+                    break;
             }
         }
         Screen.safeArea = safeArea == null ? new Rect(0, 0, Screen.width, Screen.height) : new Rect(safeArea[0], safeArea[1], safeArea[2], safeArea[3]);
