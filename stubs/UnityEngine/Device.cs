@@ -51,19 +51,15 @@ namespace UnityEngine
 
         private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.txt");
 
-        private static string Get(string key)
-        {
-            if (values == null)
-            {
-                values = File.Exists(FilePath) ? File.ReadLines(FilePath).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1]) : new Dictionary<string, string>();
-            }
-            return values.TryGetValue(key, out string value) ? value : null;
-        }
+        private static Dictionary<string, string> Values => values ??= File.Exists(FilePath)
+            ? File.ReadLines(FilePath).Select(l => l.Split('\t', 2)).ToDictionary(p => p[0], p => p[1])
+            : new Dictionary<string, string>();
 
-        private static void Set(string key, IFormattable value)
+        private static string Get(string key) => Values.TryGetValue(key, out string value) ? value : null;
+
+        private static void Set(string key, string value)
         {
-            Get(key);
-            values[key] = value.ToString(null, CultureInfo.InvariantCulture);
+            Values[key] = value;
             File.WriteAllLines(FilePath, values.Select(p => p.Key + "\t" + p.Value));
         }
 
@@ -73,11 +69,11 @@ namespace UnityEngine
 
         public static string GetString(string key, string defaultValue = "") => Get(key) ?? defaultValue;
 
-        public static void SetInt(string key, int value) => Set(key, value);
+        public static void SetInt(string key, int value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 
-        public static void SetFloat(string key, float value) => Set(key, value);
+        public static void SetFloat(string key, float value) => Set(key, value.ToString(CultureInfo.InvariantCulture));
 
-        public static void SetString(string key, string value) => Set(key, $"{value}");
+        public static void SetString(string key, string value) => Set(key, value);
     }
 
     public static class Resources
@@ -106,11 +102,12 @@ namespace UnityEngine
         public static void CaptureScreenshot(string filename)
         {
             MemoryStream pixels = new MemoryStream();
+            byte[] row = new byte[1 + Screen.width * 3];
             using (ZLibStream zlib = new ZLibStream(pixels, CompressionLevel.Optimal))
             {
                 for (int y = 0; y < Screen.height; y++)
                 {
-                    zlib.Write(new byte[1 + Screen.width * 3]);
+                    zlib.Write(row);
                 }
             }
             string path = Path.Combine(Application.persistentDataPath, filename);
