@@ -14,6 +14,7 @@ namespace UnityEngine
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         private static readonly List<Routine> routines = new List<Routine>();
+        private static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
         internal static int frameCount;
 
         /// <summary>
@@ -75,12 +76,18 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// The method may be private in a base class (SnapScroll.Update); each type's lookup is kept.
+        /// </summary>
         private static void Call(Behaviour behaviour, string method)
         {
-            MethodInfo found = null;
-            for (Type type = behaviour.GetType(); found == null && type != null; type = type.BaseType)
+            if (!methods.TryGetValue((behaviour.GetType(), method), out MethodInfo found))
             {
-                found = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+                for (Type type = behaviour.GetType(); found == null && type != null; type = type.BaseType)
+                {
+                    found = type.GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+                }
+                methods[(behaviour.GetType(), method)] = found;
             }
             found?.Invoke(behaviour, BindingFlags.DoNotWrapExceptions, null, null, null);
         }
