@@ -18,6 +18,7 @@ public class Rec : MonoBehaviour
     public GameObject buttonRec;
     public Text textTimer;
     private int timerTick;
+    private int countdownCount;
 
     /// <summary>
     /// This one value sets both the countdown limit and the length in seconds of the microphone
@@ -94,6 +95,7 @@ public class Rec : MonoBehaviour
         // Nothing starts, and no state changes, until the camera is ready.
         if (!main.GetQuantumMain().IsCameraInitialized)  return;
 
+        recordMicrophone = true;
         var permission = AndroidRuntimePermissions.CheckPermission("android.permission.RECORD_AUDIO");
         if (permission == AndroidRuntimePermissions.Permission.Denied
             || permission == AndroidRuntimePermissions.Permission.ShouldAsk)
@@ -109,7 +111,7 @@ public class Rec : MonoBehaviour
         isRecordingStarted = true;
 
         ResetTick();
-        StartCoroutine(StartCountdown());
+        StartCoroutine(StartCountdown(++countdownCount));
 
         // The button's name switches between the two MainPrefs constants, so the name tells which
         // state the button is in.
@@ -191,6 +193,7 @@ public class Rec : MonoBehaviour
         if (recordMicrophone)
         {
             myAudioSource.Stop();
+            Microphone.End(null);
             audioRecorder.Dispose();
         }
 
@@ -296,10 +299,11 @@ public class Rec : MonoBehaviour
     /// Each run shows the tick, adds one, waits a second, then starts itself again. Tick 45 is
     /// shown, becomes 46, and stopping follows one second later, about 46 seconds after the start.
     /// </summary>
-    IEnumerator StartCountdown()
+    IEnumerator StartCountdown(int countdown)
     {
-        // This ends the chain once recording has stopped by hand.
-        if (!isRecordingStarted) yield break;
+        // This ends the chain once recording has stopped by hand, or once a newer recording has
+        // started its own chain.
+        if (!isRecordingStarted || countdown != countdownCount) yield break;
 
         textTimer.text = TIMER_PATTERN + Formatter.ZeroBeforeInt(timerTick);
         timerTick++;
@@ -312,7 +316,7 @@ public class Rec : MonoBehaviour
             yield break;
         }
 
-        StartCoroutine(StartCountdown());
+        StartCoroutine(StartCountdown(countdown));
     }
 
     public void EnableButtonRec(bool enable)

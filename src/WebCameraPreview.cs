@@ -11,6 +11,7 @@ public class WebCameraPreview : MonoBehaviour
     private bool isInitialized;
     private Color32[] data;
     private System.IntPtr nativePtr;
+    private GCHandle dataHandle;
 
     public Shader shaderStreamUnlit;
     public CanvasScaler scaler;
@@ -105,11 +106,18 @@ public class WebCameraPreview : MonoBehaviour
 
             data = new Color32[camTexture.width * camTexture.height];
             // The array is pinned so its address stays fixed while native code reads the frame
-            // through NativePtr.
-            nativePtr = GCHandle.Alloc(data, GCHandleType.Pinned).AddrOfPinnedObject();
+            // through NativePtr. A buffer pinned by an earlier initialization is released.
+            if (dataHandle.IsAllocated) dataHandle.Free();
+            dataHandle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            nativePtr = dataHandle.AddrOfPinnedObject();
 
             isInitialized = true;
         }
+    }
+
+    private void OnDestroy()
+    {
+        if (dataHandle.IsAllocated) dataHandle.Free();
     }
 
     private WebCameraPreview.Size CalculateCameraResolution()

@@ -106,6 +106,10 @@ public class AppTests
         Run("tap Button_Form_X", "tap Button_Scroll_Anaconda_4");
         Assert.Contains("rec=on", Player.State());
         Assert.False(File.Exists(file));
+
+        // A start within a second of a stop keeps one timer.
+        Run("wait 3.5", "tap Button_Scroll_Anaconda_4", "tap Button_Form_X", "tap Button_Scroll_Anaconda_4", "wait 2");
+        Assert.Contains("rec=on timer=00:02", Player.State());
     }
 
     [Fact]
@@ -129,6 +133,11 @@ public class AppTests
         Assert.Contains("microphone permission", Player.State());
         Run("tap Button_Scroll_Anaconda_4");
         Assert.Contains("audio none", File.ReadAllText(DataFile("recording_*.mp4")));
+
+        // Once the permission is given, the next recording has sound again.
+        AndroidRuntimePermissions.denied.Clear();
+        Run("tap Button_Form_X", "tap Button_Scroll_Anaconda_4", "wait 4", "tap Button_Scroll_Anaconda_4");
+        Assert.Contains("audio Unity", File.ReadAllText(DataFile("recording_*.mp4")));
     }
 
     [Fact]

@@ -118,5 +118,10 @@ namespace UnityEngine
             long position = (long)(elapsed.Elapsed.TotalSeconds * clip.frequency);
             return (int)(looping ? position % clip.samples : Math.Min(position, clip.samples));
         }
+
+        public static void End(string deviceName)
+        {
+            elapsed.Stop();
+        }
     }
 }
