@@ -51,7 +51,7 @@ public class Rating : MonoBehaviour
 
     public void Rate()
     {
-        Application.OpenURL("market://details?id=com.drasavan.snakecam");
+        Application.OpenURL(MainPrefs.URL_RATE);
         Rated   = true;
         isRated = true;
         main.GetForms().HideForm();
@@ -59,9 +59,9 @@ public class Rating : MonoBehaviour
 
     private bool Rated
     {
-        get { return PlayerPrefs.GetInt("PREF_RATING_RATED", 0) == 1; }
+        get { return PlayerPrefs.GetInt(MainPrefs.PREF_RATING_RATED, 0) == 1; }
         // bool.GetHashCode returns 1 for true and 0 for false, which matches the getter's
         // comparison with 1.
-        set { PlayerPrefs.SetInt("PREF_RATING_RATED", value.GetHashCode()); }
+        set { PlayerPrefs.SetInt(MainPrefs.PREF_RATING_RATED, value.GetHashCode()); }
     }
 }

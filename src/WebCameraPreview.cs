@@ -45,7 +45,7 @@ public class WebCameraPreview : MonoBehaviour
 
     private void ShowNoFrontCameraAvailable()
     {
-        Forms forms = GameObject.Find("Class Object").GetComponent<Forms>();
+        Forms forms = GameObject.Find(MainPrefs.BUTTON_CLASS_OBJECT).GetComponent<Forms>();
         forms.ShowForm(6);
     }
 
