@@ -91,8 +91,8 @@ public class WebCameraPreview : MonoBehaviour
 
             // When the stream is rotated 90 or 270 degrees, its width runs along the screen's
             // height. For a 1280x720 stream on a 1920-high screen, the ratio is 1920/1280 = 1.5.
-            float ratio = TransposedStream ? (float) Screen.height / (float) camTexture.width : 
-        		(float)Screen.height / (float)camTexture.height;
+            float ratio = TransposedStream ? (float) Screen.height / camTexture.width : 
+        		(float)Screen.height / camTexture.height;
 
             Vector2 sizeDelta = TransposedStream ? new Vector2(camTexture.height, camTexture.width) : 
                 new Vector2(camTexture.width, camTexture.height);
