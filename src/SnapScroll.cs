@@ -128,26 +128,21 @@ public abstract class SnapScroll : MonoBehaviour
 
 			if (difference > 0)
 			{
-				float differentPositive0 = difference;
-				int i0 = a;
-
-				if (i0 == 0)
+				if (a == 0)
 				{
 					currentSnapSelectedIndex = 0;
 					OnSelectedScrollItem();
 					break;
 				}
 
-				float difference1 = content.anchoredPosition.x - itemsX[a - 1];
 				// This is the distance to the earlier item. A tie goes to index a.
-				float differentNegative0 = difference1 * -1;
-				int i1 = a - 1;
+				float differencePrevious = (content.anchoredPosition.x - itemsX[a - 1]) * -1;
 
-				currentSnapSelectedIndex = i0;
+				currentSnapSelectedIndex = a;
 
-				if (differentNegative0 < differentPositive0)
+				if (differencePrevious < difference)
 				{
-					currentSnapSelectedIndex = i1;
+					currentSnapSelectedIndex = a - 1;
 				}
 
 				Snap(content.anchoredPosition.x, itemsX[currentSnapSelectedIndex]);
